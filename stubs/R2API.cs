@@ -45,7 +45,7 @@ namespace R2API
             SkinDef skinDef = new SkinDef();
             foreach (FieldInfo field in typeof(SkinDefInfo).GetFields())
             {
-                typeof(SkinDef).GetField(char.ToLower(field.Name[0]) + field.Name.Substring(1)).SetValue(skinDef, field.GetValue(info));
+                typeof(SkinDef).GetField(char.ToLowerInvariant(field.Name[0]) + field.Name.Substring(1)).SetValue(skinDef, field.GetValue(info));
             }
             return skinDef;
         }
