@@ -44,7 +44,7 @@ namespace Moira
             SurvivorDef survivorDef = SurvivorCatalog.GetSurvivorDef(SurvivorIndex.Mage);
 
             GameObject bodyPrefab = survivorDef.bodyPrefab;
-            Renderer[] rendererInfos = bodyPrefab.GetComponentsInChildren<Renderer>(true);
+            Renderer[] renderers = bodyPrefab.GetComponentsInChildren<Renderer>(true);
 
             ModelSkinController modelSkinController = bodyPrefab.GetComponentInChildren<ModelSkinController>();
             GameObject model = modelSkinController.gameObject;
@@ -75,17 +75,17 @@ namespace Moira
                 {
                     new SkinDef.GameObjectActivation
                     {
-                        gameObject = rendererInfos[0].gameObject,
+                        gameObject = renderers[0].gameObject,
                         shouldActivate = false,
                     },
                     new SkinDef.GameObjectActivation
                     {
-                        gameObject = rendererInfos[1].gameObject,
+                        gameObject = renderers[1].gameObject,
                         shouldActivate = false,
                     },
                     new SkinDef.GameObjectActivation
                     {
-                        gameObject = rendererInfos[6].gameObject,
+                        gameObject = renderers[6].gameObject,
                         shouldActivate = false,
                     },
                 },
@@ -96,35 +96,35 @@ namespace Moira
                         defaultMaterial = skin,
                         defaultShadowCastingMode = ShadowCastingMode.On,
                         ignoreOverlays = false,
-                        renderer = rendererInfos[7],
+                        renderer = renderers[7],
                     },
                     new CharacterModel.RendererInfo
                     {
                         defaultMaterial = null,
                         defaultShadowCastingMode = ShadowCastingMode.Off,
                         ignoreOverlays = true,
-                        renderer = rendererInfos[3],
+                        renderer = renderers[3],
                     },
                     new CharacterModel.RendererInfo
                     {
                         defaultMaterial = null,
                         defaultShadowCastingMode = ShadowCastingMode.Off,
                         ignoreOverlays = true,
-                        renderer = rendererInfos[4],
+                        renderer = renderers[4],
                     },
                     new CharacterModel.RendererInfo
                     {
                         defaultMaterial = null,
                         defaultShadowCastingMode = ShadowCastingMode.Off,
                         ignoreOverlays = true,
-                        renderer = rendererInfos[5],
+                        renderer = renderers[5],
                     },
                     new CharacterModel.RendererInfo
                     {
                         defaultMaterial = null,
                         defaultShadowCastingMode = ShadowCastingMode.Off,
                         ignoreOverlays = true,
-                        renderer = rendererInfos[2],
+                        renderer = renderers[2],
                     },
                 },
                 MeshReplacements = new SkinDef.MeshReplacement[]
@@ -132,7 +132,7 @@ namespace Moira
                     new SkinDef.MeshReplacement
                     {
                         mesh = MainAssetBundle.LoadAsset<Mesh>("moira"),
-                        renderer = rendererInfos[7]
+                        renderer = renderers[7]
                     }
                 },
                 ProjectileGhostReplacements = new SkinDef.ProjectileGhostReplacement[]
