@@ -23,10 +23,8 @@ namespace Moira
             {
                 using (var assetStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Moira.moira"))
                 {
-                    {
-                        MainAssetBundle = AssetBundle.LoadFromStream(assetStream);
-                        Provider = new AssetBundleResourcesProvider("@Moira", MainAssetBundle);
-                    }
+                    MainAssetBundle = AssetBundle.LoadFromStream(assetStream);
+                    Provider = new AssetBundleResourcesProvider("@Moira", MainAssetBundle);
                 }
             }
 
